@@ -135,7 +135,7 @@ public class GameFieldController: MonoBehaviour
         itsCellCursor.StartCursor(theRandomPosition,Random.Range(0,4)); //あたりのスタートセル上にカーソルを置く
         int theLoopCount=0;
         while(itsCellCursor.Backward(itsGameLevel)){
-            if (theMoveLimit<++theLoopCount) break;
+            if (theMoveLimit<=++theLoopCount) break;
         }
 
         // Snapshot lets retry restore the same puzzle instead of generating anew.

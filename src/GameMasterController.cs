@@ -15,6 +15,9 @@ public class GameMasterController : MonoBehaviour
         itsLevelButton,
         itsAudioButton,
         itsWinSizeButton;
+    [SerializeField]
+    GameLevelSetting
+        itsLevelSetting;
 
     void Awake()
     {
@@ -29,6 +32,7 @@ public class GameMasterController : MonoBehaviour
         itsLevelButton.SetInteractable(true);
         itsAudioButton.SetInteractable(true);
         itsWinSizeButton.SetInteractable(true);
+        itsLevelSetting.SetOperationAvail(true);
         itsGameField.GameOpen();
     }
 
@@ -40,6 +44,7 @@ public class GameMasterController : MonoBehaviour
         itsLevelButton.SetInteractable(false);
         itsAudioButton.SetInteractable(false);
         itsWinSizeButton.SetInteractable(false);
+        itsLevelSetting.SetOperationAvail(false);
         // Input is stopped before the fade so nothing reacts mid-exit.
         gameObject.GetComponent<MouseClickDispatcher>().SetActive(false);
 
