@@ -65,7 +65,6 @@ namespace UnityEngine
             transform.name=theName;
             itsComponents.Add(transform);
         }
-        public bool activeSelf { get { return itsActive; } }
         public bool activeInHierarchy { get { return itsActive && (transform.parent==null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool theValue)
         {

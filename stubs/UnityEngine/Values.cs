@@ -84,10 +84,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random itsSource=new System.Random();
-        public static void InitState(int theSeed)
-        {
-            itsSource=new System.Random(theSeed);
-        }
         public static int Range(int theMin, int theMax)
         {
             return itsSource.Next(theMin,theMax);
