@@ -30,10 +30,8 @@ namespace UnityEngine
         public static void Destroy(Object theObject)
         {
             theObject.itsDestroyed=true;
-            if (theObject is Component theComponent)
+            if (theObject is Component theComponent) //takes the component off its object
                 theComponent.gameObject.itsComponents.Remove(theComponent);
-            else if (theObject is GameObject theGameObject)
-                theGameObject.transform.SetParent(null);
         }
     }
 
