@@ -86,25 +86,25 @@ public class CellCursorController : MonoBehaviour
         GameCellController itsTargetCell=GameCellController.GetCell(itsPosition);
         // Slot 3 of the result is always the straight-behind cell even when the wall check nulls
         // slot 1, so a turn still needs it to have room.
-        GameCellController[] itsMoveCell=itsTargetCell.GetPartNeighbor((itsDirection*2+4)%8,true);
+        GameCellController[] theMoveCell=itsTargetCell.GetPartNeighbor((itsDirection*2+4)%8,true);
         GameCellController itsSelectCell;
         int[] itsSelectBuffer={0,0,0};
         int itsSelectCount=0;
         // A turn passes through the straight cell too, so both it and the diagonal must be under
         // the level.
-        if (itsMoveCell[0] && itsMoveCell[0].RefNumber()<theLevel &&
-             itsMoveCell[3].RefNumber()<theLevel) //壁の数だけ移動可能セルが少ない
+        if (theMoveCell[0] && theMoveCell[0].RefNumber()<theLevel &&
+             theMoveCell[3].RefNumber()<theLevel) //壁の数だけ移動可能セルが少ない
         {
             itsSelectBuffer[itsSelectCount]=0;
             itsSelectCount++;
         }
-        if (itsMoveCell[1] && itsMoveCell[1].RefNumber()<theLevel)
+        if (theMoveCell[1] && theMoveCell[1].RefNumber()<theLevel)
         {
             itsSelectBuffer[itsSelectCount]=1;
             itsSelectCount++;
         }
-        if (itsMoveCell[2] && itsMoveCell[2].RefNumber()<theLevel &&
-             itsMoveCell[3].RefNumber()<theLevel) //壁の数だけ移動可能セルが少ない
+        if (theMoveCell[2] && theMoveCell[2].RefNumber()<theLevel &&
+             theMoveCell[3].RefNumber()<theLevel) //壁の数だけ移動可能セルが少ない
         {
             itsSelectBuffer[itsSelectCount]=2;
             itsSelectCount++;
@@ -114,12 +114,12 @@ public class CellCursorController : MonoBehaviour
         if (0<itsSelectCount)
         {
             int theClickIndex=itsSelectBuffer[Random.Range(0,itsSelectCount)];
-            itsSelectCell=itsMoveCell[theClickIndex];
+            itsSelectCell=theMoveCell[theClickIndex];
 
             // Mirror of ForwardMove: the counters here are exactly what the player removes later.
             itsTargetCell.AddNumber(-1);
             if (theClickIndex!=1)
-                itsMoveCell[3].AddNumber(1);
+                theMoveCell[3].AddNumber(1);
 
             itsSelectCell.AddNumber(2);
             MoveCursor(itsSelectCell.RefId(),(itsDirection+3+theClickIndex)%4);
