@@ -13,13 +13,13 @@ public class GameUiSetup : MonoBehaviour
         Sprite[] itsButtonSprite=GameSpriteProvider.GetButton();
         itsTransform.Find("GameTitle").GetComponent<Image>().sprite=GameSpriteProvider.GetTitle();
         // Last argument is the first of that button's four state sprites in the button sheet.
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("QuitButton"), itsButtonSprite, 0);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("HelpButton"), itsButtonSprite, 4);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("StartButton"), itsButtonSprite, 8);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("RetryButton"), itsButtonSprite, 16);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("LevelButton"), itsButtonSprite, 20);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("AudioButton"), itsButtonSprite, 24);
-        UiSpriteUtil.SetupButtonS(itsTransform.Find("WinSizeButton"), itsButtonSprite, 28);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("QuitButton"), itsButtonSprite, 0);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("HelpButton"), itsButtonSprite, 4);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("StartButton"), itsButtonSprite, 8);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("RetryButton"), itsButtonSprite, 16);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("LevelButton"), itsButtonSprite, 20);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("AudioButton"), itsButtonSprite, 24);
+        UiSpriteUtil.SetupButtonSprites(itsTransform.Find("WinSizeButton"), itsButtonSprite, 28);
         Destroy(this); //指定が済んだので自身を削除する
     }
 }

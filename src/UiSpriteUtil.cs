@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static class UiSpriteUtil
 {
     // theIndex is the normal sprite; highlighted, pressed and disabled follow it in the sheet.
-    public static void SetupButtonS(Transform theButton, Sprite[] theSprites, int theIndex)
+    public static void SetupButtonSprites(Transform theButton, Sprite[] theSprites, int theIndex)
     {
         theButton.GetComponent<Image>().sprite=theSprites[theIndex];
         Button theControl=theButton.GetComponent<Button>();
