@@ -150,9 +150,9 @@ public class GameCellController : MonoBehaviour
     {
         itsVisibleFlag=theValue;
         if (itsVisibleFlag)
-            foreach(GameCellController pScript in itsInstance) pScript.SetNumber(); //RevertAllStatusのあとなのでカウンタのないセルも戻る
+            foreach(GameCellController theScript in itsInstance) theScript.SetNumber(); //RevertAllStatusのあとなのでカウンタのないセルも戻る
         else
-            foreach(GameCellController pScript in itsInstance) pScript.BlankCell(); //何も表示していないセルに戻る
+            foreach(GameCellController theScript in itsInstance) theScript.BlankCell(); //何も表示していないセルに戻る
     }
     public static void SetupClass(System.Action<int> theClickSignal)
     {
