@@ -193,7 +193,7 @@ public class GameFieldController: MonoBehaviour
     }
     IEnumerator GameEndSequence(){
         int theCursorPosition=itsCellCursor.RefPosition();
-        bool theTestFlag=false;
+        bool theDeadendFlag=false;
         // Short pause so the move sound is heard before the result sound.
         yield return new WaitForSeconds(0.2f); //ピアノ音を聞かせたい。
 
@@ -204,14 +204,14 @@ public class GameFieldController: MonoBehaviour
             if (i==theCursorPosition){
                 // Solved means every counter used up except the 2 left on the cursor's cell, the
                 // reverse of the start cell.
-                if (theCountValue!=2) theTestFlag=true; //カーソルのあるセルは2でなければならない
+                if (theCountValue!=2) theDeadendFlag=true; //カーソルのあるセルは2でなければならない
             }
             else {
-                if (0<theCountValue) theTestFlag=true;
+                if (0<theCountValue) theDeadendFlag=true;
             }
         }
 
-        if (theTestFlag)
+        if (theDeadendFlag)
             AudioClipPlayer.PlayDeadend();
         else
             AudioClipPlayer.PlayClear();
